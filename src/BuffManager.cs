@@ -79,6 +79,7 @@ public class BuffManager : MonoBehaviour {
             // gives 30.
             percentFill = (activeBuff.timeLeft / activeBuff.buffTimeLength) * 100f;
         }
+        pointSlider.value = percentFill;
     }
 
     public void ResetTally(){
