@@ -258,7 +258,7 @@ static class Program
 	static string Status()
 	{
 		GameManager game = GameManager.instance;
-		if (Engine.scene != "main" || game == null) return "[" + Engine.scene + "]";
+		if (game == null) return "[" + Engine.scene + "]";
 		Player player = game.player;
 		var animals = game.animalHolder.Cast<Transform>().Where(t => !t.GetComponent<AnimalTrigger>().dead)
 			.Select(t => string.Format(CultureInfo.InvariantCulture, " {0}({1:0.0},{2:0.0})", t.gameObject.name, t.position.x, t.position.z));
