@@ -235,8 +235,7 @@ static class Program
 			case "swipe":
 			case "tap":
 				bool tap = w[0] == "tap";
-				Engine.Mouse(true, tap ? Vector3.zero : new Vector3(F(w[1]), F(w[2]), 0));
-				Engine.Mouse(false, tap ? Vector3.zero : new Vector3(F(w[3]), F(w[4]), 0));
+				Engine.Swipe(tap ? Vector3.zero : new Vector3(F(w[1]), F(w[2]), 0), tap ? Vector3.zero : new Vector3(F(w[3]), F(w[4]), 0));
 				break;
 			case "send":
 				GameObject target = GameObject.Find(w[1]) ?? throw new Exception("no active object " + w[1]);

@@ -23,11 +23,7 @@ public class GameTests
 		Scenes.Register();
 	}
 
-	static void Swipe(float x1, float y1, float x2, float y2)
-	{
-		Engine.Mouse(true, new Vector3(x1, y1, 0));
-		Engine.Mouse(false, new Vector3(x2, y2, 0));
-	}
+	static void Swipe(float x1, float y1, float x2, float y2) => Engine.Swipe(new Vector3(x1, y1, 0), new Vector3(x2, y2, 0));
 
 	// The main scene, past the tutorial's tap and the fade.
 	static GameManager Play()
