@@ -33,7 +33,7 @@ public static class EventManager
     {
         // Already unlocked achievements are not reported again. ReportProgress takes a percentage,
         // so 100 is full.
-        if (PlayGamesPlatform.Instance.GetAchievement(achievementID).IsUnlocked)
+        if (!PlayGamesPlatform.Instance.IsAuthenticated() || PlayGamesPlatform.Instance.GetAchievement(achievementID).IsUnlocked)
             return false;
 
         Social.ReportProgress(achievementID, 100, (bool success) => { });

@@ -24,8 +24,8 @@ namespace GooglePlayGames
 			callback(true);
 		}
 
-		// Unlocked once 100 % progress was reported for it.
-		public PlayGamesAchievement GetAchievement(string id) =>
+		// None when not signed in; unlocked once 100 % progress was reported for it.
+		public PlayGamesAchievement GetAchievement(string id) => !IsAuthenticated() ? null :
 			new PlayGamesAchievement { IsUnlocked = Social.progress.TryGetValue(id, out double p) && p >= 100 };
 	}
 

@@ -79,7 +79,7 @@ public class GameTests
 	static GameObject[] ActiveRocks(GameManager game) =>
 		ObjectPooler.instance.transform.Cast<Transform>().Concat(game.rockHolder.Cast<Transform>()).Select(t => t.gameObject).Where(r => r.activeSelf).ToArray();
 
-	static bool Unlocked(string id) => PlayGamesPlatform.Instance.GetAchievement(id).IsUnlocked;
+	static bool Unlocked(string id) => Social.progress.ContainsKey(id);
 
 	[Fact]
 	public void MenuStartsTheMainSceneAfterTheFade()
@@ -117,6 +117,14 @@ public class GameTests
 	public void AllGirlsAchievementNeedsEveryGirl()
 	{
 		Engine.Open("menu");
+		GameObject.Find("Girl1").SendMessage("OnMouseDown");
+		GameObject.Find("Girl3").SendMessage("OnMouseDown");
+		GameObject.Find("Girl2").SendMessage("OnMouseDown");
+		// Not signed in: nothing is reported.
+		Assert.False(Unlocked("ACHIEVEMENT_ID_ALL_GIRLS_CLICKED"));
+
+		Engine.Open("menu");
+		GameObject.Find("Menu").SendMessage("ShowAchievements");
 		GameObject.Find("Girl1").SendMessage("OnMouseDown");
 		GameObject.Find("Girl3").SendMessage("OnMouseDown");
 		Assert.False(Unlocked("ACHIEVEMENT_ID_ALL_GIRLS_CLICKED"));
@@ -322,6 +330,7 @@ public class GameTests
 	[Fact]
 	public void AchievementProgressAddsUpAcrossManagers()
 	{
+		Social.localUser.authenticated = true;
 		Engine.Open("main");
 		GameManager.instance.achievementManager.AddToAchievementProgress("RECKLESS_ENDANGERMENT", 6);
 		GameManager.instance.achievementManager.AddToAchievementProgress("RECKLESS_ENDANGERMENT", 0);
