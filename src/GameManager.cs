@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using UnityStandardUtils;
 using UnityEngine.SocialPlatforms;
 using System.Collections.Generic;
 using UnityEngine.Analytics;
