@@ -90,7 +90,7 @@ public class AnimalTrigger : MonoBehaviour
 
 		PlayDeathSound();
 
-        ExplosionPrefabEffect = (GameObject)Instantiate(ExplosionPrefabEffect, transform.position, Quaternion.identity);
+        ExplosionPrefabEffect = Instantiate(ExplosionPrefabEffect, transform.position, Quaternion.identity);
         ExplosionPrefabEffect.GetComponent<ParticleSystem>().Play();
         ExplosionManager.exploder.ExplodeObject(MeshRenderChild);
 

@@ -56,7 +56,7 @@ public class BuffManager : MonoBehaviour {
     void CreateRandomBuff()
     {
         anim.SetTrigger("ExpandOut");
-        GameObject buffToSpawn = Instantiate(buffs[Random.Range(0, buffs.Length)], Vector3.zero, Quaternion.identity) as GameObject;
+        GameObject buffToSpawn = Instantiate(buffs[Random.Range(0, buffs.Length)], Vector3.zero, Quaternion.identity);
         buffToSpawn.transform.SetParent(GameManager.instance.buffHolder);
 		activeBuff = buffToSpawn.GetComponent<Buff>();
         UpdateSliderImage();
@@ -73,7 +73,7 @@ public class BuffManager : MonoBehaviour {
             }
 
             // Percent of the threshold: 5 of 20 points gives 25.
-            percentFill = ((float)currentPoints / (float)pointsRequiredToPowerup) * 100f;
+            percentFill = (currentPoints / pointsRequiredToPowerup) * 100f;
         } else {
             // During a buff the fill follows its remaining time, for example 3 of 10 seconds left
             // gives 30.
