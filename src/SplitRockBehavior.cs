@@ -8,7 +8,7 @@ public class SplitRockBehavior : RockBehavior {
 
 	public override void Play (Vector3 position, Vector3 angle, float velocity){
 		// If the pool runs dry mid-loop, rocks already thrown stay out and the rest are skipped.
-		for(int i = 0; i < 3; i++){
+		for(int i = 0; i < angleCorrections.Length; i++){
 			GameObject rock = ObjectPooler.instance.GetPooledObject(rockPrefab.name);
 			if(rock == null) return;
 
