@@ -19,18 +19,18 @@ public class AudioManager : MonoBehaviour {
 		LoadSettingsFromPlayerPreferences();
 	}
 
-	public void SetMusicMute(bool mute){
-		musicMute = !mute;
-		Debug.Log("AudioManager::SetMusicMute::" + mute);
+	public void SetMusicMute(bool on){
+		musicMute = !on;
+		Debug.Log("AudioManager::SetMusicMute::" + on);
 		if(!musicMute) backgroundMusic.Play();
 		else backgroundMusic.Stop();
 		
 		SaveSettingsToPreferences();
 	}
 
-	public void SetSFXMute(bool mute){
-		Debug.Log("AudioManager::SetSFXMute::" + mute);
-		sfxMute = !mute;
+	public void SetSFXMute(bool on){
+		Debug.Log("AudioManager::SetSFXMute::" + on);
+		sfxMute = !on;
 		SaveSettingsToPreferences();
 	}
 	
